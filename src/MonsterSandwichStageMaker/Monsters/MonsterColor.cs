@@ -1,0 +1,5 @@
+namespace MonsterSandwichStageMaker.Monsters {
+    enum MonsterColor {
+        Red, Blue
+    }
+}
