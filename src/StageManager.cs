@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.UI.Extensions;
-using Sabresaurus.PlayerPrefsExtensions;
 
 public class StageManager
 {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using LitJson;
 using MonsterSandwichStageMaker.Monsters;
@@ -28,18 +27,10 @@ public class StageMakerTests
     [Fact]
     public void MakesAStageThatKeepsTheBoardsRules()
     {
-        var stdout = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try {
-            var stageMaker = new StageMaker(7);
-            stageMaker.Run((GridItemType[])null);
-            stageMaker.ShowJson();
-        } finally {
-            Console.SetOut(stdout);
-        }
+        var stageMaker = new StageMaker(7);
+        stageMaker.Run((GridItemType[])null);
 
-        var stage = JsonMapper.ToObject(output.ToString());
+        var stage = JsonMapper.ToObject(GameTests.Output(() => stageMaker.ShowJson()));
         int row = (int)stage["row"], column = (int)stage["column"];
         Func<JsonData, bool> inBoard = pos => (int)pos["row"] >= 0 && (int)pos["row"] < row && (int)pos["column"] >= 0 && (int)pos["column"] < column;
         Assert.Equal(7, (int)stage["id"]);

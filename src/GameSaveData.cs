@@ -1,0 +1,5 @@
+public class GameSaveData : SavableSingleton<GameSaveData>
+{
+	public int remoteDataShownCount;
+	public long nextFetchRemoteDataUnixtime;
+}
