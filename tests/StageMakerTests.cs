@@ -82,12 +82,12 @@ public class StageMakerTests
     [InlineData("item")]
     public void BranchesStopAtTheEdgeAndAtWhatBlocksThem(string blocker)
     {
-        // Monsters don't stop a branch, but they leave (0, 0) as the only cell for the start.
+        // Monsters don't stop a branch, but they leave (0, 0) and (0, 4) for the start; (0, 4) has
+        // no branch, so the start is tried again until it is (0, 0).
         var board = new BoardManager(1, 5);
-        foreach (var node in board.nodes) {
+        foreach (var node in board.nodes.Cast<Node>().Skip(1).SkipLast(1)) {
             node.type = NodeType.InnerMonster;
         }
-        board.nodes[0, 0].type = NodeType.Empty;
         var blocked = board.nodes[0, 3];
         if (blocker == "obstacle") blocked.type = NodeType.Obstacle;
         if (blocker == "crosshair") blocked.hasCrosshair = true;
