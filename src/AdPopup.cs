@@ -37,6 +37,8 @@ public class AdPopup : SSController {
 
     public override void OnDisable() {
         base.OnDisable();
+        // The sprite is made anew on each display.
+        Destroy(this.adImage.sprite);
     }
 
     public void showAdImage() {

@@ -40,8 +40,8 @@ public class AdfurikunMovieRewardManager : MonoBehaviour {
     /// 動画を再生
     /// </summary>
     public void Play(Action<bool> moviePlayedCallback) {
-        // Only one callback is held. A second Play replaces the first, and the callback is never
-        // cleared after use.
+        // Only one callback is held. A second Play replaces the first, and the callback is cleared
+        // after its first outcome.
         this.moviePlayedCallback = moviePlayedCallback;
         movieRewardUtility.playMovieReward();
     }
@@ -77,8 +77,8 @@ public class AdfurikunMovieRewardManager : MonoBehaviour {
             // 「再生完了」
             case AdfurikunMovieRewardUtility.ADF_MovieStatus.FinishedPlaying:
                 Log(appId + ":再生完了(" + adnetworkKey + ")");
-                // Finishing passes true; failure and close pass false. If finish is followed by
-                // close, the stored callback runs twice, true then false.
+                // Finishing passes true; failure and close pass false. A close after the finish
+                // finds the callback already cleared.
                 CallBackAction(true);
                 break;
             // 「再生失敗」
@@ -99,7 +99,9 @@ public class AdfurikunMovieRewardManager : MonoBehaviour {
     
     private void CallBackAction(bool isPlayed) {
         if (moviePlayedCallback != null) {
-            moviePlayedCallback(isPlayed);
+            var callback = moviePlayedCallback;
+            moviePlayedCallback = null;
+            callback(isPlayed);
         }
         // After any outcome a new PrepareSuccess is needed before IsMoviePrepared returns true
         // again.

@@ -47,7 +47,7 @@ public class MonsterEggManager
 			if (it.min <= floor && floor <= it.max) {
 				itemFound = true;
 				items.Add (it);
-			} else if (itemFound) {
+			} else if (itemFound && it.min > floor) {
 				break;
 			}
 		}

@@ -67,18 +67,22 @@ public class RemoteDataManager : MonoBehaviour
 		var request = UnityWebRequest.Get ( "https://app.example/monster_sandwich.json" );
 		yield return request.Send ();
 
-		if ( request.responseCode == 200)
-		{
+		try {
+			if ( request.responseCode == 200)
+			{
 
 
-			JsonData remoteDataJson = JsonMapper.ToObject ( request.downloadHandler.text );
-			yield return StartCoroutine (ParseRemoteDataJson (remoteDataJson));
+				JsonData remoteDataJson = JsonMapper.ToObject ( request.downloadHandler.text );
+				yield return StartCoroutine (ParseRemoteDataJson (remoteDataJson));
+			}
+			else
+			{
+				gameSaveData.nextFetchRemoteDataUnixtime = Unixtime.FromDateTime (DateTime.Now.AddDays (7));
+			}
+		} finally {
+			request.Dispose ();
+			action();
 		}
-		else
-		{
-			gameSaveData.nextFetchRemoteDataUnixtime = Unixtime.FromDateTime (DateTime.Now.AddDays (7));
-		}
-		action();
 
 	}
 
@@ -176,7 +180,7 @@ public class RemoteDataManager : MonoBehaviour
 		}
 
 		int rand = UnityEngine.Random.Range (0, 100);
-		if (remoteData.ratio >= rand) {
+		if (remoteData.ratio <= rand) {
 			return;
 		}
 

@@ -6,6 +6,11 @@ using UnityEngine;
 
 public class ScreenCapture
 {
+    // MonoBehaviour itself can't be added as a component, so the coroutine runs on this subclass.
+    private class CaptureBehaviour : MonoBehaviour
+    {
+    }
+
     private MonoBehaviour behaviour;
 
     public bool isFinished { get; private set; }
@@ -13,7 +18,7 @@ public class ScreenCapture
 
     public ScreenCapture()
     {
-        behaviour = new GameObject("Capture Behaviour").AddComponent<MonoBehaviour>();
+        behaviour = new GameObject("Capture Behaviour").AddComponent<CaptureBehaviour>();
 
         behaviour.StartCoroutine(CaptureRoutine());
         isFinished = false;

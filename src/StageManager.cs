@@ -36,9 +36,18 @@ public class StageManager
 
         if ( loadFromRemote ) {
 			if (stages == null) {
+				// Without the stages (jsonText null or malformed), stages stays null, so a later Init
+				// fetches them again.
 				monoBehaviour.StartCoroutine (FetchRemoteMasterData (monoBehaviour, (jsonText) => {
-					stages = new Dictionary<int, Stage>();
-					ConvertStages (jsonText);
+					if (jsonText != null) {
+						stages = new Dictionary<int, Stage>();
+						try {
+							ConvertStages (jsonText);
+						} catch (Exception e) {
+							Debug.LogError (e);
+							stages = null;
+						}
+					}
 					action();
 				}));
 			} else {
@@ -79,6 +88,10 @@ public class StageManager
 			if (request.responseCode == 200)
 			{
 						action ( request.downloadHandler.text );
+			}
+			else
+			{
+						action ( null );
 			}
 		}
 	}

@@ -60,6 +60,11 @@ namespace UnityEngine
         /// </summary>
         public Component AddComponent(Type type)
         {
+            // As in Unity, the base class MonoBehaviour itself can't be added.
+            if (type == typeof(MonoBehaviour)) {
+                Debug.LogError("Can't add a MonoBehaviour itself to " + name);
+                return null;
+            }
             var component = (Component)Activator.CreateInstance(type);
             component.gameObject = this;
             component.name = name;
@@ -134,9 +139,17 @@ namespace UnityEngine
         /// </summary>
         internal bool IsWaiting => waitFor is Coroutine coroutine ? !coroutine.done : Time.time < resumeAt;
 
+        /// <summary>
+        /// As in Unity, an exception ends the coroutine and is logged.
+        /// </summary>
         internal void Resume()
         {
-            done = !routine.MoveNext();
+            try {
+                done = !routine.MoveNext();
+            } catch (Exception e) {
+                Debug.LogError(e);
+                done = true;
+            }
             waitFor = routine.Current;
             resumeAt = Time.time + (waitFor is WaitForSeconds wait ? wait.seconds : 0);
         }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -20,8 +21,8 @@ public class GameTests
             { ""id"": 1, ""sectionId"": 1, ""row"": 2, ""column"": 2, ""types"": [1, 2, 3, 4], ""pieces"": [1, 0, 0, 0, 1, 0, 0, 0], ""max"": 2,
               ""targets"": [{ ""row"": 0, ""column"": 1 }], ""fallFaces"": [], ""hint"": { ""row"": 1, ""column"": 1 } },
             { ""id"": 2, ""sectionId"": 1, ""row"": 2, ""column"": 2, ""types"": [1] }]"),
-        // ratio -1: never skipped by RemoteDataManager.Show's draw.
-        ["/monster_sandwich.json"] = Encoding.UTF8.GetBytes(@"{ ""id"": ""ad1"", ""ratio"": -1, ""max_count"": 3, ""next_fetch"": 0,
+        // ratio 100: always shown by RemoteDataManager.Show's draw.
+        ["/monster_sandwich.json"] = Encoding.UTF8.GetBytes(@"{ ""id"": ""ad1"", ""ratio"": 100, ""max_count"": 3, ""next_fetch"": 0,
             ""app"": { ""image"": ""https://app.example/ad.png"", ""google_play"": ""https://play.example/app"", ""app_store"": ""https://store.example/app"" } }"),
         ["/ad.png"] = new Texture2D(600, 300).EncodeToPNG()
     };
@@ -68,10 +69,14 @@ public class GameTests
         }
     }
 
+    class Boot : MonoBehaviour
+    {
+    }
+
     static Stage LoadFromServer(StageManager stageManager)
     {
         bool loaded = false;
-        stageManager.Init(true, new GameObject("Boot").AddComponent<MonoBehaviour>(), () => loaded = true);
+        stageManager.Init(true, new GameObject("Boot").AddComponent<Boot>(), () => loaded = true);
         Frames(3);
         Assert.True(loaded);
         return stageManager.LoadStage(1);
@@ -81,6 +86,13 @@ public class GameTests
     public void StagesLoadFromTheStageServer()
     {
         var stageManager = new StageManager();
+        var stages = served["/stages.json"];
+        // Init completes without stages when the server fails or answers malformed JSON, and fetches again.
+        served.Remove("/stages.json");
+        Assert.Throws<NullReferenceException>(() => LoadFromServer(stageManager));
+        served["/stages.json"] = Encoding.UTF8.GetBytes("[");
+        Assert.Throws<NullReferenceException>(() => LoadFromServer(stageManager));
+        served["/stages.json"] = stages;
         var stage = LoadFromServer(stageManager);
 
         Assert.Equal(new[] { 3, 4, 1, 2 }, stage.types);
@@ -179,6 +191,14 @@ public class GameTests
 
         new GameObject("RemoteDataManager 2").AddComponent<RemoteDataManager>();
         Assert.Same(manager, RemoteDataManager.GetInstance());
+
+        // The next launch gets malformed data, and still shows the saved ad.
+        typeof(RemoteDataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        GameSaveData.Instance.nextFetchRemoteDataUnixtime = 0;
+        served["/monster_sandwich.json"] = Encoding.UTF8.GetBytes("{");
+        var next = new GameObject("RemoteDataManager 3").AddComponent<RemoteDataManager>();
+        Frames(2);
+        Assert.Contains("PopUp Popup_Ad", Output(() => next.Show()));
     }
 
     [Fact]
@@ -226,7 +246,7 @@ public class GameTests
         Assert.True(movie.IsMoviePrepared());
         var played = new List<bool>();
         movie.Play(x => played.Add(x));
-        Assert.Equal(new[] { true, false }, played);
+        Assert.Equal(new[] { true }, played);
         Assert.False(movie.IsMoviePrepared());
 
         var ads = new GameObject("Ads").AddComponent<AdfurikunBannerInterstitialManager>();

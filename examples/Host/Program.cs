@@ -29,12 +29,17 @@ class Program
         for (int frame = 0; frame < 60; frame++) {
             Engine.Step();
         }
-        if (!loaded) {
+        Stage stage = null;
+        try {
+            stage = StageManager.GetInstance().LoadStage(stageId);
+        } catch (NullReferenceException) {
+            // Init has ended without stages: the stage server could not be reached.
+        }
+        if (!loaded || stage == null) {
             Console.Error.WriteLine("The stages could not be loaded from the stage server.");
             return 1;
         }
 
-        var stage = StageManager.GetInstance().LoadStage(stageId);
         Console.WriteLine("Stage " + stage.id + ": " + stage.row + " x " + stage.column);
         progress.onPlacedCountChaged = movesLeft => Console.WriteLine("Moves left: " + movesLeft);
         pieces.Load(stage);
