@@ -23,19 +23,16 @@ class Program
         progress.SetPieceSystem(pieces);
         new GameObject("Popup_Ad").AddComponent<AdPopup>();
 
-        bool loaded = false;
-        StageManager.GetInstance().Init(true, progress, () => loaded = true);
+        StageManager.GetInstance().Init(true, progress, () => { });
         // One second of frames: Start runs, the remote data and the stages are fetched.
         for (int frame = 0; frame < 60; frame++) {
             Engine.Step();
         }
-        Stage stage = null;
+        Stage stage;
         try {
             stage = StageManager.GetInstance().LoadStage(stageId);
         } catch (NullReferenceException) {
-            // Init has ended without stages: the stage server could not be reached.
-        }
-        if (!loaded || stage == null) {
+            // Init ends without stages when the stage server can't be reached.
             Console.Error.WriteLine("The stages could not be loaded from the stage server.");
             return 1;
         }
