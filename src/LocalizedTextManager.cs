@@ -106,7 +106,7 @@ public class LocalizedTextManager
 		JsonMapper.RegisterImporter<string, decimal>(input => Convert.ToDecimal(input));
 
 		LocalizedData localizedData = new LocalizedData ();
-		localizedData.font = (Font)Resources.Load ("Text/" + lang + "/Font");
+		localizedData.font = (Font)Resources.Load (RESOURCES_TEXT_PATH + "/" + lang + "/Font");
 
 
 		TextAsset resourceText = (TextAsset)Resources.Load (RESOURCES_TEXT_PATH + "/" + lang + "/Text");
@@ -114,7 +114,7 @@ public class LocalizedTextManager
 		foreach (TextKey type in Enum.GetValues(typeof(TextKey))) {
 
 			TextData textData = new TextData ();
-			textData.text = (string)jsonData [type.ToString ()][RESOURCES_TEXT_PATH];
+			textData.text = (string)jsonData [type.ToString ()]["Text"];
 			textData.size = (int)jsonData [type.ToString ()]["Size"];
 
 			if (jsonData [type.ToString ()].Keys.Contains ("LineSpace")) {

@@ -157,7 +157,7 @@ public class StageManager
 
 	public TextAsset LoadBackground(Stage stage) {
         int sectionId = stage.sectionId <= 0 ? 1 : stage.sectionId;
-        return Resources.Load("Image/Stage/Background/Section_" + String.Format("{0:D2}", sectionId) + ".png") as TextAsset;
+        return Resources.Load(ResourcePaths.MASTER_DATA_STAGE_BACKGROUND + "/Section_" + String.Format("{0:D2}", sectionId) + ".png") as TextAsset;
 	}
 
     public Dictionary<int, Section> GetInfiniteSections()
