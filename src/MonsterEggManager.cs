@@ -31,13 +31,13 @@ public class MonsterEggManager
 	public BookMonster GetEgg ( int floor )
 	{
 		if (!bookMonstersInFloor.ContainsKey (floor)) {
-			var itemsInFloor = InitBookMostersInFloor (floor);
+			var itemsInFloor = InitBookMonstersInFloor (floor);
 			bookMonstersInFloor.Add (floor, itemsInFloor);
 		}
 		return GetItemRandomly ( floor );
 	}
 
-	private List<BookMonster> InitBookMostersInFloor ( int floor )
+	private List<BookMonster> InitBookMonstersInFloor ( int floor )
 	{
 		var items = new List<BookMonster> ();
 
@@ -58,7 +58,7 @@ public class MonsterEggManager
 	{
 		var items = bookMonstersInFloor [floor];
 		Shuffle (items);
-		var rand = (int)UnityEngine.Random.Range(0, 10000 );
+		var rand = UnityEngine.Random.Range(0, 10000 );
 		foreach (var it in items) {
 			if (it.ratio * 100 > rand) {
 				return it;

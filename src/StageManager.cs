@@ -133,7 +133,7 @@ public class StageManager
 	public static int[] NormalizeTypesArrayOrder( int rowCount, int columnCount, int[] types )
 	{
 		int totalCount = rowCount * columnCount;
-		int[] new_types = new int[totalCount];
+		int[] newTypes = new int[totalCount];
 
 		for (int i = 0; i < totalCount; i++) {
 			int revRowIdx = (totalCount - i - 1);
@@ -141,9 +141,9 @@ public class StageManager
 			int column = i % columnCount;
 			int idx = row * columnCount + column; 
 
-			new_types [i] = types [idx]; 
+			newTypes [i] = types [idx]; 
 		}
-		return new_types;
+		return newTypes;
 	}
 
 	public void debugTypes ( int[] types )
