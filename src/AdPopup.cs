@@ -43,9 +43,9 @@ public class AdPopup : SSController {
 
     public void showAdImage() {
         // The sprite spans the whole texture, with its pivot at the bottom-left corner.
-        this.adImage.sprite = Sprite.Create(popupData.adImageTexture, new Rect(0, 0, (float)popupData.adImageTexture.width, (float)popupData.adImageTexture.height), Vector2.zero);
+        this.adImage.sprite = Sprite.Create(popupData.adImageTexture, new Rect(0, 0, popupData.adImageTexture.width, popupData.adImageTexture.height), Vector2.zero);
         // The ratio is width over height. For example, 600×300 gives 2.0.
-        this.aspectRatioFitter.aspectRatio = (float)popupData.adImageTexture.width / (float)popupData.adImageTexture.height;
+        this.aspectRatioFitter.aspectRatio = (float)popupData.adImageTexture.width / popupData.adImageTexture.height;
     }
 
     public void OnAdImageTap() {

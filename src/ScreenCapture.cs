@@ -33,7 +33,6 @@ public class ScreenCapture
         var path = Application.persistentDataPath + "/" + fileName + ".png";
         var bytes = texture.EncodeToPNG();
         File.WriteAllBytes(path, bytes);
-        bytes = null;
         return path;
     }
 

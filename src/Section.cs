@@ -32,12 +32,11 @@ public class Section
 	private Color GetColor( string color )
 	{
 		Color c = new Color ( 0.0f, 0.0f, 0.0f,0.0f );
-		string s = color;
 
-		c.r = (int.Parse(s.Substring (0, 2), System.Globalization.NumberStyles.HexNumber))/255.0f;
-		c.g = (int.Parse(s.Substring (2, 2), System.Globalization.NumberStyles.HexNumber))/255.0f;
-		c.b = (int.Parse(s.Substring (4, 2), System.Globalization.NumberStyles.HexNumber))/255.0f;
-		c.a = (int.Parse(s.Substring (6, 2), System.Globalization.NumberStyles.HexNumber))/255.0f;
+		c.r = (int.Parse(color.Substring (0, 2), System.Globalization.NumberStyles.HexNumber))/255.0f;
+		c.g = (int.Parse(color.Substring (2, 2), System.Globalization.NumberStyles.HexNumber))/255.0f;
+		c.b = (int.Parse(color.Substring (4, 2), System.Globalization.NumberStyles.HexNumber))/255.0f;
+		c.a = (int.Parse(color.Substring (6, 2), System.Globalization.NumberStyles.HexNumber))/255.0f;
 
 
 		return c;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using Slack;
 
 public class SlackManager : MonoBehaviour
@@ -41,7 +40,6 @@ public class SlackManager : MonoBehaviour
 	{
 		var data = getPostMessageData ();
 		data.text = text;
-		IEnumerator e = Slack.SlackAPI.PostMessage (data);
-		StartCoroutine(e);
+		StartCoroutine(SlackAPI.PostMessage (data));
 	}
 }

@@ -46,8 +46,7 @@ namespace MonsterSandwichStageMaker.States {
         }
 
         BoardPos PlaceStartOuterMonster(MonsterInfo outerMonster) {
-            var pos = boardManager.FindEmptyBoardPosByRandom();
-            return pos;
+            return boardManager.FindEmptyBoardPosByRandom();
         }
 
         List<Branch> GetCandidateBranches(BoardPos pos, MonsterInfo startOuterMonster) {
